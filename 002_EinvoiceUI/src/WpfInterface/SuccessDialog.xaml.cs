@@ -1,0 +1,70 @@
+using System.Reflection;
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Windows;
+using Einvoice.Util;
+using EinvoiceUI.Properties;
+
+namespace EinvoiceUI.WpfInterface {
+    /// <summary>
+    /// Interaction logic for SuccessDialog.xaml
+    /// </summary>
+    internal sealed partial class SuccessDialog {
+        public string PdfFilePath { private get; set; }
+
+        public SuccessDialog() {
+            InitializeComponent();
+            Title = Util.GetAssemblyProductName( Assembly.GetEntryAssembly() );
+        }
+
+        private void openSignedPdfButton_Click( object sender, RoutedEventArgs e ) {
+            try {
+                // Shows an error and stops if the signed file was removed after signing.
+                if ( !PdfFileExits() ) return;
+                // The shell opens the file with the viewer registered for .pdf.
+                Process.Start( PdfFilePath ); //process automaticky vyberie podla pripony pdf#!
+            } catch ( Exception ex ) {
+                UIUtil.ShowErrorMessage( Resources.UnexpectedErrorHasOccurred, ex );
+            }
+        }
+
+        private void openFolderButton_Click( object sender, RoutedEventArgs e ) {
+            if ( PdfFileExits() ) UIUtil.OpenAndSelectFileInExplorer( PdfFilePath );
+        }
+
+        private void sendEmailButton_Click( object sender, RoutedEventArgs e ) {
+            try {
+                if ( !PdfFileExits() ) return;
+                var mapi = new Mapi();
+                mapi.AddAttachment( PdfFilePath );
+                mapi.SendEmailPopup(
+                    string.Format( Resources.SendingDocument, Path.GetFileNameWithoutExtension( PdfFilePath ) ),
+                    string.Format( Resources.AttachedSignedDocument, Path.GetFileNameWithoutExtension( PdfFilePath ) ) );
+            } catch ( Exception ex ) {
+                UIUtil.ShowErrorMessage( Resources.UnexpectedErrorHasOccurred, ex );
+            }
+        }
+
+        private void okButton_Click( object sender, RoutedEventArgs e ) {
+            // Hidden before closing so the window vanishes at once while the dialog result is
+            // delivered.
+            Visibility = Visibility.Hidden;
+            DialogResult = true;
+            Close();
+        }
+
+        private void exitButton_Click( object sender, RoutedEventArgs e ) {
+            Application.Current.Shutdown();
+        }
+
+
+        private bool PdfFileExits() {
+            if ( !File.Exists( PdfFilePath ) ) {
+                UIUtil.ShowErrorMessage( Resources.PdfDeleted );
+                return false;
+            }
+            return true;
+        }
+    }
+}
