@@ -118,27 +118,27 @@ namespace Einvoice
         {
             int count = 0;
 
-            if ((license.NotChangedComponent & DataSourceComponent.ActivationCertificate) == DataSourceComponent.ActivationCertificate)
+            if ((license.NotChangedComponent & NotChangedComponents.System) == NotChangedComponents.System)
             {
                 count++;
             }
 
-            if ((license.NotChangedComponent & DataSourceComponent.HardDriveAndOsSnFromWindows) == DataSourceComponent.HardDriveAndOsSnFromWindows)
+            if ((license.NotChangedComponent & NotChangedComponents.Processor) == NotChangedComponents.Processor)
             {
                 count++;
             }
 
-            if ((license.NotChangedComponent & DataSourceComponent.MacAddressFromWindows) == DataSourceComponent.MacAddressFromWindows)
+            if ((license.NotChangedComponent & NotChangedComponents.Motherboard) == NotChangedComponents.Motherboard)
             {
                 count++;
             }
 
-            if ((license.NotChangedComponent & DataSourceComponent.OsSnFromRegistry) == DataSourceComponent.OsSnFromRegistry)
+            if ((license.NotChangedComponent & NotChangedComponents.Bios) == NotChangedComponents.Bios)
             {
                 count++;
             }
 
-            if ((license.NotChangedComponent & DataSourceComponent.ComputerNameFromWindows) == DataSourceComponent.ComputerNameFromWindows)
+            if ((license.NotChangedComponent & NotChangedComponents.Hdd) == NotChangedComponents.Hdd)
             {
                 count++;
             }

@@ -77,14 +77,15 @@ namespace Einvoice.Util
 
             StringBuilder sb = new StringBuilder();
 
-            using (StringWriter writer = new StringWriter(sb, CultureInfo.InvariantCulture))
+            // The line end is fixed to CR LF, so the declaration line is 41 characters on every
+            // platform (Mono's default line end is LF alone).
+            using (StringWriter writer = new StringWriter(sb, CultureInfo.InvariantCulture) { NewLine = "\r\n" })
             {
                 serializer.Serialize(writer, value);
 
                 var xmlString = sb.ToString();
-                // Skips the first 41 characters on the assumption that they are the XML
-                // declaration the serializer writes to a StringWriter (UTF-16); any other prefix
-                // length would cut into the XML.
+                // Skips the first 41 characters: the XML declaration the serializer writes to a
+                // StringWriter (UTF-16) and its line end.
                 return xmlString.Substring(41);
             }
         }
