@@ -1,8 +1,20 @@
 #!/usr/bin/env bash
-# Builds the whole solution and runs every test under Mono (see README).
+# Builds the whole solution and the stand-ins of stubs/, starts the activation server stand-in,
+# and runs every test under Mono (see README).
 set -euo pipefail
 cd "$(dirname "$0")/.."
 dotnet build Einvoice.sln -c Release
+gcc -shared -fPIC -o stubs/mapi32/libmapi32.so stubs/mapi32/mapi32.c
+export LD_LIBRARY_PATH="$PWD/stubs/mapi32${LD_LIBRARY_PATH:+:$LD_LIBRARY_PATH}"
+
+mono stubs/ActivationServer/bin/Release/net48/ActivationServer.exe http://localhost:8731/Activation.asmx &
+server=$!
+trap 'kill $server 2>/dev/null || true' EXIT
+for _ in $(seq 50); do
+  (exec 3<>/dev/tcp/127.0.0.1/8731) 2>/dev/null && break
+  sleep 0.2
+done
+
 packages=$(dotnet nuget locals global-packages --list | sed 's/^global-packages: //')
 results=$(mktemp)
 status=0
