@@ -52,7 +52,8 @@ namespace EinvoiceUI.Settings {
                 Window = new WindowSettings { Location = new Rect<int>( 100, 50, 770, 715) },
                 SigningLocations = new List<string>(),
                 SigningReasons = new List<string>(),
-                RenderQuality = 4
+                RenderQuality = 4,
+                ActivationServerUrl = SelnoRia.Activation.Properties.Settings.Default.SelnoRia_Activation_WebActivation1_Activation
             };
             return einvoicesettings;
         }

@@ -13,7 +13,7 @@ namespace EinvoiceUI.WpfInterface {
         public AboutDialog() {
             InitializeComponent();
             Title = global::Einvoice.Util.Util.GetAssemblyProductName( Assembly.GetEntryAssembly() );
-            versionLabel.Content = string.Format( Resources.AboutVersion, FileVersionInfo.GetVersionInfo( Assembly.GetExecutingAssembly().Location ).ProductVersion );
+            versionLabel.Content = string.Format( Properties.Resources.AboutVersion, FileVersionInfo.GetVersionInfo( Assembly.GetExecutingAssembly().Location ).ProductVersion );
             licenseExpirationLabel.Content = getLicenseExpirationMessage();
         }
 
@@ -23,9 +23,9 @@ namespace EinvoiceUI.WpfInterface {
         /// </summary>
         private static string getLicenseExpirationMessage() {
             if ( ActivationService.HasLicenseExpired ) {
-                return string.Format( Resources.YourLicenseExpiredMessage, ActivationService.LicenseExpirationDate.ToShortDateString() );
+                return string.Format( Properties.Resources.YourLicenseExpiredMessage, ActivationService.LicenseExpirationDate.ToShortDateString() );
             } else if ( ActivationService.ChangedComponentsCount >= 2 ) {
-                return string.Format( Resources.OnlyOneComputerActivation, ActivationService.LicenseExpirationDate.ToShortDateString() );
+                return string.Format( Properties.Resources.OnlyOneComputerActivation, ActivationService.LicenseExpirationDate.ToShortDateString() );
             } else {
                 // The format string comes from UIUtil and takes the date as {0} and remaining days
                 // as {1}.

@@ -8,6 +8,7 @@ using Einvoice.Util;
 using EinvoiceUI.ConsoleInterface;
 using EinvoiceUI.Properties;
 using EinvoiceUI.WpfInterface;
+using WebActivationService = Einvoice.WebActivationService;
 
 namespace EinvoiceUI.WpfInterface {
   // Interaction logic for ActivationDialog.xaml
@@ -103,22 +104,22 @@ namespace EinvoiceUI.WpfInterface {
     /// </summary>
     static void handleWebActivationResult(WebActivationService.EActivateRetVal res) {
       switch (res) {
-        case WebActivationService.EActivateRetVal.ErrInternal:
+        case WebActivationService.EActivateRetVal.UnknownError:
           UIUtil.ShowErrorMessage(EinvoiceUI.Properties.Resources.ActivationFailed);
           break;
-        case WebActivationService.EActivateRetVal.ErrIO:
+        case WebActivationService.EActivateRetVal.ServerError:
           UIUtil.ShowErrorMessage(EinvoiceUI.Properties.Resources.ActivationServerError);
           break;
-        case WebActivationService.EActivateRetVal.ErrInvalidFormat:
+        case WebActivationService.EActivateRetVal.CannotParseRegistrationCode:
           UIUtil.ShowWarningMessage(EinvoiceUI.Properties.Resources.ActivationCannotParseRegistrationCode);
           break;
-        case WebActivationService.EActivateRetVal.ErrNotFound:
+        case WebActivationService.EActivateRetVal.InvalidProductKey:
           UIUtil.ShowWarningMessage(EinvoiceUI.Properties.Resources.ActivationInvalidProductKey);
           break;
-        case WebActivationService.EActivateRetVal.ErrRevoked:
+        case WebActivationService.EActivateRetVal.ProductKeyAlreadyUsed:
           UIUtil.ShowWarningMessage(EinvoiceUI.Properties.Resources.ActivationProductKeyAlreadyUsed);
           break;
-        case WebActivationService.EActivateRetVal.Success:
+        case WebActivationService.EActivateRetVal.Ok:
           break;
         default:
           UIUtil.ShowErrorMessage(EinvoiceUI.Properties.Resources.ActivationFailed);

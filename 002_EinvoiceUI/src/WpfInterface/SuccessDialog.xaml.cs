@@ -25,7 +25,7 @@ namespace EinvoiceUI.WpfInterface {
                 // The shell opens the file with the viewer registered for .pdf.
                 Process.Start( PdfFilePath ); //process automaticky vyberie podla pripony pdf#!
             } catch ( Exception ex ) {
-                UIUtil.ShowErrorMessage( Resources.UnexpectedErrorHasOccurred, ex );
+                UIUtil.ShowErrorMessage( Properties.Resources.UnexpectedErrorHasOccurred, ex );
             }
         }
 
@@ -39,10 +39,10 @@ namespace EinvoiceUI.WpfInterface {
                 var mapi = new Mapi();
                 mapi.AddAttachment( PdfFilePath );
                 mapi.SendEmailPopup(
-                    string.Format( Resources.SendingDocument, Path.GetFileNameWithoutExtension( PdfFilePath ) ),
-                    string.Format( Resources.AttachedSignedDocument, Path.GetFileNameWithoutExtension( PdfFilePath ) ) );
+                    string.Format( Properties.Resources.SendingDocument, Path.GetFileNameWithoutExtension( PdfFilePath ) ),
+                    string.Format( Properties.Resources.AttachedSignedDocument, Path.GetFileNameWithoutExtension( PdfFilePath ) ) );
             } catch ( Exception ex ) {
-                UIUtil.ShowErrorMessage( Resources.UnexpectedErrorHasOccurred, ex );
+                UIUtil.ShowErrorMessage( Properties.Resources.UnexpectedErrorHasOccurred, ex );
             }
         }
 
@@ -61,7 +61,7 @@ namespace EinvoiceUI.WpfInterface {
 
         private bool PdfFileExits() {
             if ( !File.Exists( PdfFilePath ) ) {
-                UIUtil.ShowErrorMessage( Resources.PdfDeleted );
+                UIUtil.ShowErrorMessage( Properties.Resources.PdfDeleted );
                 return false;
             }
             return true;
