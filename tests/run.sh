@@ -9,14 +9,14 @@ export LD_LIBRARY_PATH="$PWD/stubs/mapi32${LD_LIBRARY_PATH:+:$LD_LIBRARY_PATH}"
 
 mono stubs/ActivationServer/bin/Release/net48/ActivationServer.exe http://localhost:8731/Activation.asmx &
 server=$!
-trap 'kill $server 2>/dev/null || true' EXIT
+results=$(mktemp)
+trap 'kill $server 2>/dev/null || true; rm -f "$results"' EXIT
 for _ in $(seq 50); do
-  (exec 3<>/dev/tcp/127.0.0.1/8731) 2>/dev/null && break
+  (exec 3<>/dev/tcp/localhost/8731) 2>/dev/null && break
   sleep 0.2
 done
 
 packages=$(dotnet nuget locals global-packages --list | sed 's/^global-packages: //')
-results=$(mktemp)
 status=0
 mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
   tests/Einvoice.Tests/bin/Release/net48/Einvoice.Tests.dll -noappdomain -xml "$results" || status=$?

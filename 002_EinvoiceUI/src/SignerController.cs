@@ -40,29 +40,9 @@ namespace EinvoiceUI
       view.SignatureLoaded();
     }
 
-    /// <summary>
-    /// A password error asks the view until it gives up with null; the same wrong password given
-    /// again counts as a failure to load.
-    /// </summary>
     public void LoadDocument(string filePath) {
       string password = null;
-      while (true) {
-        try {
-          DocInfo = PdfService.GetDocInfo(filePath, password);
-          break;
-        } catch (BadPasswordException exception) {
-          var answer = view.DocumentPasswordToOpenNeeded();
-          if (answer == null) return;
-          if (answer == password) {
-            view.DocumentLoadFailed(exception);
-            return;
-          }
-          password = answer;
-        } catch (Exception exception) {
-          view.DocumentLoadFailed(exception);
-          return;
-        }
-      }
+      if (!withPassword(ref password, p => DocInfo = PdfService.GetDocInfo(filePath, p), view.DocumentPasswordToOpenNeeded, view.DocumentLoadFailed)) return;
       documentFilePath = filePath;
       PasswordToView = password;
       view.DocumentLoaded();
@@ -71,7 +51,7 @@ namespace EinvoiceUI
     /// <summary>
     /// Signs on the view's page (the last one when a batch view asks for it). Signing needs the
     /// owner password: when the password the document was opened with is not enough, the view is
-    /// asked as in LoadDocument.
+    /// asked for another.
     /// </summary>
     public void SignDocument(string signedFilePath) {
       var certificate = view.Certificate;
@@ -86,30 +66,38 @@ namespace EinvoiceUI
         Location = view.Location,
         PositionOnPage = new Rect<double>(0, 0, 0, 0)
       };
-      if (view.ShowSignature) {
+      if (view.ShowSignature && signatureFilePath != null) {
         signInfo.SignatureImageFilePath = signatureFilePath;
         signInfo.PositionOnPage = GetPositionOnPage(DocInfo.PageSizes[page - 1]);
       }
 
       var password = PasswordToView;
+      if (!withPassword(ref password, p => PdfService.Sign(documentFilePath, signedFilePath, p, certificate, signInfo), view.DocumentPasswordToEditNeeded, view.DocumentSignFailed)) return;
+      view.DocumentSigned();
+    }
+
+    /// <summary>
+    /// Runs the step with the password; a password error asks the view until it gives up with null,
+    /// and the same wrong password given again counts as a failure. False when the step did not run.
+    /// </summary>
+    static bool withPassword(ref string password, Action<string> step, Func<string> askPassword, Action<Exception> failed) {
       while (true) {
         try {
-          PdfService.Sign(documentFilePath, signedFilePath, password, certificate, signInfo);
-          break;
+          step(password);
+          return true;
         } catch (BadPasswordException exception) {
-          var answer = view.DocumentPasswordToEditNeeded();
-          if (answer == null) return;
+          var answer = askPassword();
+          if (answer == null) return false;
           if (answer == password) {
-            view.DocumentSignFailed(exception);
-            return;
+            failed(exception);
+            return false;
           }
           password = answer;
         } catch (Exception exception) {
-          view.DocumentSignFailed(exception);
-          return;
+          failed(exception);
+          return false;
         }
       }
-      view.DocumentSigned();
     }
 
     /// <summary>
