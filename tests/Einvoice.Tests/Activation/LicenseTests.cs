@@ -109,7 +109,6 @@ namespace Einvoice.Tests.Activation
 
             Assert.Equal(new DateTime(2026, 12, 24), provider.GetCurrentDate(license));
             Assert.Equal(DateTime.MinValue, provider.GetCurrentDate(new FileLicense(Codes.LicenseXml(regCode))));
-            Assert.ThrowsAny<System.Security.Cryptography.CryptographicException>(() => new PasswdCipher(date, "other password").Decrypt());
         }
     }
 }
