@@ -45,7 +45,10 @@ namespace Einvoice.Pdf
             }
         }
 
-        /// <summary>Signs a PDF document into a new file with a detached PKCS#7 (SHA-256) signature.</summary>
+        /// <summary>
+        /// Signs a PDF document into a new file with a detached PKCS#7 (SHA-256) signature, added as an
+        /// incremental update, so earlier signatures and the password protection stay.
+        /// </summary>
         /// <param name="filePath">Path of the PDF document.</param>
         /// <param name="signedFilePath">Path of the signed document to write.</param>
         /// <param name="password">Owner password, or null; the user password is not enough to sign.</param>
@@ -60,7 +63,7 @@ namespace Einvoice.Pdf
             {
                 using (var output = new MemoryStream())
                 {
-                    var stamper = PdfStamper.CreateSignature(reader, output, '\0');
+                    var stamper = PdfStamper.CreateSignature(reader, output, '\0', null, true);
                     var appearance = stamper.SignatureAppearance;
                     // The certificate chain gives the signer's name to the text of the visible signature.
                     appearance.SetCrypto(null, new[] { new Org.BouncyCastle.X509.X509CertificateParser().ReadCertificate(certificate.RawData) }, null, null);

@@ -74,7 +74,7 @@ namespace EinvoiceUI.ConsoleInterface
                 + Resources.AboutCopyright.Replace(nl, " ").Replace("©", "(c)") + nl + "www.tellabex.com" + nl + nl +
                 "Usage: Einvoice.exe [<Parameters>] <File>" + nl + nl +
                 "Example: Einvoice.exe /Cert \"My Certificate\" /Reason \"My Reason\" /Location" + nl +
-                "                      \"My Location\" /Page 1 /Size 0.15 /Left 0.75 /Top 0.8" + nl +
+                "                      \"My Location\" /Page 1 /Scale 0.15 /Left 0.75 /Top 0.8" + nl +
                 "                      /SignImage \"C:\\My Signature.jpg\" /Password \"My Password\"" + nl +
                 "                      /Sign \"C:\\My PDF doc.pdf\"" + nl +
                 "Parameters: " + nl +

@@ -58,6 +58,24 @@ namespace Einvoice.Tests.Pdf
         }
 
         [Fact]
+        public void SecondSignatureKeepsTheFirstValid()
+        {
+            using (var folder = new TempFolder())
+            {
+                var pdf = TestPdf.Create(folder.File("invoice.pdf"));
+                PdfService.Sign(pdf, folder.File("first.pdf"), null, TestCertificate.Load(), new SignInfo { PageToSign = 1, PositionOnPage = new Rect<double>(10, 60, 60, 10), Reason = "first" });
+
+                PdfService.Sign(folder.File("first.pdf"), folder.File("second.pdf"), null, TestCertificate.Load(), new SignInfo { PageToSign = 2, PositionOnPage = new Rect<double>(10, 60, 60, 10), Reason = "second" });
+
+                var fields = new PdfReader(folder.File("second.pdf")).AcroFields;
+                var names = fields.GetSignatureNames();
+                Assert.Equal(2, names.Count);
+                Assert.All(names, name => Assert.True(fields.VerifySignature(name).Verify()));
+                Assert.True(fields.SignatureCoversWholeDocument(names[1]));
+            }
+        }
+
+        [Fact]
         public void PasswordsOpenAndSign()
         {
             using (var folder = new TempFolder())
@@ -74,6 +92,7 @@ namespace Einvoice.Tests.Pdf
                 PdfService.Sign(pdf, folder.File("b.pdf"), "owner", TestCertificate.Load(), info);
 
                 Assert.True(File.Exists(folder.File("b.pdf")));
+                Assert.Throws<BadPasswordException>(() => PdfService.GetDocInfo(folder.File("b.pdf"), null));
             }
         }
 
