@@ -12,7 +12,7 @@ namespace Einvoice.Util
         #region private members
 
         /// <summary>
-        /// Written by the UI thread and read by the worker thread without synchronization.
+        /// Set when the current search is cancelled; each worker checks its own cancellation.
         /// </summary>
         private bool cancel;
 
@@ -36,8 +36,8 @@ namespace Einvoice.Util
         public void StartSearch(string folderPath, string pattern)
         {
             this.cancel = false;
-            // New lists on each start; a previous worker that is still running would keep writing
-            // to the old lists.
+            // New lists on each start; a previous worker that is still running stops at its own
+            // cancellation and writes only to the lists it was started with.
             this.filesFound = new List<string>();
             this.skippedPaths = new List<string>();
 
@@ -46,7 +46,7 @@ namespace Einvoice.Util
             this.worker.RunWorkerCompleted += this.worker_RunWorkerCompleted;
             this.worker.WorkerSupportsCancellation = true;
 
-            this.worker.RunWorkerAsync(Tuple.Create(folderPath, pattern));
+            this.worker.RunWorkerAsync(Tuple.Create(folderPath, pattern, this.filesFound, this.skippedPaths));
         }
 
         /// <summary>Cancel searching.</summary>
@@ -58,15 +58,15 @@ namespace Einvoice.Util
                 this.worker.Dispose();
             }
 
-            // Set after CancelAsync; the search checks this flag and ignores the worker's
-            // CancellationPending.
+            // The worker stops at its CancellationPending; this flag keeps FinishedSearch from being
+            // raised.
             this.cancel = true;
         }
 
         private void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // A cancelled search raises no FinishedSearch event.
-            if (!this.cancel)
+            // A cancelled search, or a worker of an earlier search, raises no FinishedSearch event.
+            if (!this.cancel && sender == this.worker)
             {
                 var finishedSearchCopy = this.FinishedSearch;
                 if (finishedSearchCopy != null)
@@ -78,14 +78,14 @@ namespace Einvoice.Util
 
         private void findFiles(object sender, DoWorkEventArgs e)
         {
-            var files = (Tuple<string, string>)e.Argument;
+            var files = (Tuple<string, string, List<string>, List<string>>)e.Argument;
 
-            this.findFilesInFolder(files.Item1, files.Item2);
+            this.findFilesInFolder((BackgroundWorker)sender, files.Item3, files.Item4, files.Item1, files.Item2);
         }
 
-        private void findFilesInFolder(string folder, string pattern)
+        private void findFilesInFolder(BackgroundWorker search, List<string> filesFound, List<string> skippedPaths, string folder, string pattern)
         {
-            if (this.cancel)
+            if (search.CancellationPending)
             {
                 return;
             }
@@ -96,9 +96,9 @@ namespace Einvoice.Util
                 // below.
                 foreach (string filePath in Directory.GetFiles(folder, pattern))
                 {
-                    this.filesFound.Add(filePath);
+                    filesFound.Add(filePath);
 
-                    if (this.cancel)
+                    if (search.CancellationPending)
                     {
                         return;
                     }
@@ -110,14 +110,19 @@ namespace Einvoice.Util
 
                 foreach (string subDir in Directory.GetDirectories(folder))
                 {
-                    this.findFilesInFolder(subDir, pattern);
+                    this.findFilesInFolder(search, filesFound, skippedPaths, subDir, pattern);
                 }
             }
             catch (UnauthorizedAccessException)
             {
                 // A denied folder stops the search inside it, including files already listed there
                 // and its other subfolders.
-                this.skippedPaths.Add(folder);
+                skippedPaths.Add(folder);
+            }
+            catch (IOException)
+            {
+                // So does a folder that cannot be read (removed meanwhile, path too long).
+                skippedPaths.Add(folder);
             }
         }
 

@@ -109,8 +109,7 @@ namespace Einvoice.Util
         /// <param name="filePath">Path of file to serialize.</param>
         public static void SerializeToXmlFile(object value, string filePath)
         {
-            string directoryPath = Path.GetDirectoryName(filePath);
-            // Throws for a bare file name, because the directory name is then empty.
+            string directoryPath = Path.GetDirectoryName(Path.GetFullPath(filePath));
             if (!Directory.Exists(directoryPath))
             {
                 Directory.CreateDirectory(directoryPath);

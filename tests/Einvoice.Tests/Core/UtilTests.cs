@@ -121,6 +121,63 @@ namespace Einvoice.Tests.Core
         }
 
         [Fact]
+        public void FileSearchRestartedOrMeetingARemovedFolderReportsOnlyWhatItSearched()
+        {
+            using (var folder = new TempFolder())
+            {
+                Directory.CreateDirectory(folder.File("old"));
+                Directory.CreateDirectory(folder.File("new"));
+                File.WriteAllText(folder.File("old/1.pdf"), "");
+                File.WriteAllText(folder.File("old/2.pdf"), "");
+                File.WriteAllText(folder.File("old/3.pdf"), "");
+                File.WriteAllText(folder.File("new/b.pdf"), "");
+
+                // The search is cancelled and started on another folder while its worker still runs.
+                var afterRestart = new List<string>();
+                var finished = new List<IList<string>>();
+                var restarted = false;
+                var done = new ManualResetEventSlim();
+                using (var search = new Einvoice.Util.FileSearch())
+                {
+                    search.Found += (s, e) =>
+                    {
+                        lock (afterRestart)
+                        {
+                            if (restarted) { afterRestart.Add(e.FileFound); return; }
+                            restarted = true;
+                        }
+                        search.CancelSearch();
+                        search.StartSearch(folder.File("new"), "*.pdf");
+                    };
+                    search.FinishedSearch += (s, e) => { lock (finished) finished.Add(e.FilesFound); done.Set(); };
+                    search.StartSearch(folder.File("old"), "*.pdf");
+                    Assert.True(done.Wait(10000));
+                    Thread.Sleep(300);
+                }
+                Assert.Equal(new[] { "b.pdf" }, ToNames(afterRestart));
+                Assert.Single(finished);
+                Assert.Equal(new[] { "b.pdf" }, ToNames(finished[0]));
+
+                // A folder removed after it was listed is reported as skipped.
+                IList<string> skipped = null;
+                done.Reset();
+                using (var search = new Einvoice.Util.FileSearch())
+                {
+                    search.Found += (s, e) =>
+                    {
+                        var other = folder.File(e.FileFound.StartsWith(folder.File("old")) ? "new" : "old");
+                        if (Directory.Exists(other)) Directory.Delete(other, true);
+                    };
+                    search.FinishedSearch += (s, e) => { skipped = e.SkippedPaths; done.Set(); };
+                    search.StartSearch(folder.Path, "*.pdf");
+                    Assert.True(done.Wait(10000));
+                }
+                Assert.Single(skipped);
+                Assert.False(Directory.Exists(skipped[0]));
+            }
+        }
+
+        [Fact]
         public void CertificateIsFoundByNameInThePersonalStore()
         {
             var certificate = TestCertificate.InstallInStore();
