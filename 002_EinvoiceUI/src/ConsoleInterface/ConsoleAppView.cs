@@ -38,9 +38,8 @@ namespace EinvoiceUI.ConsoleInterface
         /// </summary>
         public CultureInfo LanguageNeeded()
         {
-            // The note is printed only when a startup language is set; the dialog is shown either
-            // way.
-            if (App.Settings.AutoSetLanguageAtNextStartupTo != null)
+            // The note is printed when no startup language is set, i.e. when the dialog will ask.
+            if (App.Settings.AutoSetLanguageAtNextStartupTo == null)
             {
                 Console.WriteLine(@"Product language was not selected yet. Please use window user interface to choose.");
             }

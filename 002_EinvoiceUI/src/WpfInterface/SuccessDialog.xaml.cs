@@ -47,9 +47,7 @@ namespace EinvoiceUI.WpfInterface {
         }
 
         private void okButton_Click( object sender, RoutedEventArgs e ) {
-            // Hidden before closing so the window vanishes at once while the dialog result is
-            // delivered.
-            Visibility = Visibility.Hidden;
+            // Setting the dialog result ends the modal loop and closes the window at once.
             DialogResult = true;
             Close();
         }

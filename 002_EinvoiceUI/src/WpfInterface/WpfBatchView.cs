@@ -125,8 +125,8 @@ namespace EinvoiceUI.WpfInterface {
             label.FontWeight = FontWeights.Bold;
             label.Foreground = Brushes.Green;
             label.Content = Resources.BatchStatusOk;
-            // Unlike the error buttons, this label does not clear index 3, so a success after an
-            // earlier failure leaves both shown.
+            // Like the error buttons, the label replaces an earlier status at index 3.
+            if ( stackPanel.Children.Count == 4 ) stackPanel.Children.RemoveAt( 3 );
             stackPanel.Children.Add( label );
         }
 
