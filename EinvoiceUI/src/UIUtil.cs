@@ -27,21 +27,21 @@ namespace EinvoiceUI
     /// example, "C:\a\inv.pdf" with prefix "s_" and an empty suffix becomes "C:\a\s_inv.pdf".
     /// </summary>
     public static string GetSignedPdfFilePath(string filePath) {
-      return Path.Combine(UIUtil.GetPdfFullPath(filePath), UIUtil.GuildPdfFileName(filePath));
+      return Path.Combine(UIUtil.GetPdfFolderPath(filePath), UIUtil.BuildPdfFileName(filePath));
     }
 
     /// <summary>
     /// Path.GetDirectoryName returns null for a null or root path. That case is reported as
     /// uninitialized settings.
     /// </summary>
-    static string GetPdfFullPath(string filePath) {
-      var pdfFilePath = Path.GetDirectoryName(filePath);
-      if (pdfFilePath == null)
+    static string GetPdfFolderPath(string filePath) {
+      var pdfFolderPath = Path.GetDirectoryName(filePath);
+      if (pdfFolderPath == null)
         throw new InvalidOperationException("App setting PdfFilePath not yet initialized");
-      return pdfFilePath;
+      return pdfFolderPath;
     }
 
-    static string GuildPdfFileName(string filePath) {
+    static string BuildPdfFileName(string filePath) {
       var basenameWithoutExt = Path.GetFileNameWithoutExtension(filePath);
       var ext = Path.GetExtension(filePath);
       return App.Settings.Signing.SignedFilePrefix + basenameWithoutExt + App.Settings.Signing.SignedFileSuffix + ext;
@@ -67,9 +67,9 @@ namespace EinvoiceUI
       var viewSizeRatio = viewSize.Width/viewSize.Height;
       // A page relatively wider than the view is fitted to the view width; otherwise it is fitted
       // to the view height. For example, a 600x800 page in a 300x300 view becomes 225x300.
-      var isPageViewSizeQualToViewSize = pageSizeRatio > viewSizeRatio;
+      var isPageFittedToViewWidth = pageSizeRatio > viewSizeRatio;
 
-      if (isPageViewSizeQualToViewSize) {
+      if (isPageFittedToViewWidth) {
         pageViewSize.Width = viewSize.Width;
         pageViewSize.Height = viewSize.Width/pageSizeRatio;
       } else {
@@ -79,7 +79,7 @@ namespace EinvoiceUI
 
       var signSizeRatio = signSize.Width/signSize.Height;
       var signViewSizeRatio = 0.0d;
-      var viewSizeFactor = isPageViewSizeQualToViewSize
+      var viewSizeFactor = isPageFittedToViewWidth
                              ? pageViewSize.Height/pageSize.Height
                              : pageViewSize.Width/pageSize.Width;
 

@@ -78,9 +78,9 @@ namespace Einvoice.Util
 
         private void findFiles(object sender, DoWorkEventArgs e)
         {
-            var files = (Tuple<string, string, List<string>, List<string>>)e.Argument;
+            var arguments = (Tuple<string, string, List<string>, List<string>>)e.Argument;
 
-            this.findFilesInFolder((BackgroundWorker)sender, files.Item3, files.Item4, files.Item1, files.Item2);
+            this.findFilesInFolder((BackgroundWorker)sender, arguments.Item3, arguments.Item4, arguments.Item1, arguments.Item2);
         }
 
         private void findFilesInFolder(BackgroundWorker search, List<string> filesFound, List<string> skippedPaths, string folder, string pattern)

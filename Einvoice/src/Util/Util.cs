@@ -169,20 +169,20 @@ namespace Einvoice.Util
                 return "Exception information are not available.";
             }
 
-            var text = exception;
+            var current = exception;
             var sb = new StringBuilder();
 
-            while (text != null)
+            while (current != null)
             {
                 // Each exception becomes one line "[Type] Message", outermost first, starting with
                 // a newline.
                 sb.Append(Environment.NewLine);
                 sb.Append("[");
-                sb.Append(text.GetType().Name);
+                sb.Append(current.GetType().Name);
                 sb.Append("] ");
-                sb.Append(text.Message);
+                sb.Append(current.Message);
 
-                text = text.InnerException;
+                current = current.InnerException;
             }
 
             return sb.ToString();

@@ -43,8 +43,8 @@ namespace EinvoiceUI.ConsoleInterface
             {
                 Console.WriteLine(@"Product language was not selected yet. Please use window user interface to choose.");
             }
-            var controller = new WpfAppView();
-            return controller.LanguageNeeded();
+            var wpfView = new WpfAppView();
+            return wpfView.LanguageNeeded();
         }
 
         /// <summary>
@@ -54,8 +54,8 @@ namespace EinvoiceUI.ConsoleInterface
         public bool ActivationNeeded()
         {
             Console.WriteLine(Resources.ConsoleProductIsNotActivated);
-            var controller = new WpfAppView();
-            return controller.ActivationNeeded();
+            var wpfView = new WpfAppView();
+            return wpfView.ActivationNeeded();
         }
 
         public void SaveSettingsFailed(Exception exception)

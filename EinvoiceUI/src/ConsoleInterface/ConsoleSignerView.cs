@@ -43,7 +43,7 @@ namespace EinvoiceUI.ConsoleInterface
             // With no password on the command line, the result code is set but null is still
             // returned for the controller to handle.
             if ( cmdParams.Password == null ) {
-                Console.WriteLine( Properties.Resources.ConsolePasswortToOpenNeeded );
+                Console.WriteLine( Properties.Resources.ConsolePasswordToOpenNeeded );
                 ConsoleAppController.ResultCode = AppResultCode.WrongPasswordForDocumentLoad;
             }
             return cmdParams.Password;

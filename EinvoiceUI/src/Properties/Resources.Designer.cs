@@ -242,9 +242,9 @@ namespace EinvoiceUI.Properties {
         /// <summary>
         ///   Looks up a localized string similar to The document needs a password to be opened. Please use the /Password switch..
         /// </summary>
-        internal static string ConsolePasswortToOpenNeeded {
+        internal static string ConsolePasswordToOpenNeeded {
             get {
-                return ResourceManager.GetString("ConsolePasswortToOpenNeeded", resourceCulture);
+                return ResourceManager.GetString("ConsolePasswordToOpenNeeded", resourceCulture);
             }
         }
         
@@ -467,9 +467,9 @@ namespace EinvoiceUI.Properties {
         /// <summary>
         ///   Looks up a localized string similar to _signed.
         /// </summary>
-        internal static string SingedFileSuffix {
+        internal static string SignedFileSuffix {
             get {
-                return ResourceManager.GetString("SingedFileSuffix", resourceCulture);
+                return ResourceManager.GetString("SignedFileSuffix", resourceCulture);
             }
         }
         

@@ -48,7 +48,7 @@ namespace EinvoiceUI.Settings {
         /// </summary>
         internal static EinvoiceSettings CreateDefault() {
             var einvoicesettings = new EinvoiceSettings {
-                Signing = GetDefaultSigningSetings(),
+                Signing = GetDefaultSigningSettings(),
                 Window = new WindowSettings { Location = new Rect<int>( 100, 50, 770, 715) },
                 SigningLocations = new List<string>(),
                 SigningReasons = new List<string>(),
@@ -59,7 +59,7 @@ namespace EinvoiceUI.Settings {
         }
 
 
-        internal static SigningSettings GetDefaultSigningSetings() {
+        internal static SigningSettings GetDefaultSigningSettings() {
             // Position is a fraction of the page, so (0.65, 0.75) places the signature about two
             // thirds across and three quarters down.
             return new SigningSettings {
@@ -69,7 +69,7 @@ namespace EinvoiceUI.Settings {
                 SignaturePosition = new Point<double>(0.65, 0.75),
                 SignatureScale = 0.2,
                 SignedFilePrefix = Properties.Resources.SignedFilePrefix,
-                SignedFileSuffix = Properties.Resources.SingedFileSuffix,
+                SignedFileSuffix = Properties.Resources.SignedFileSuffix,
                 OnLastPage = true
             };
         }

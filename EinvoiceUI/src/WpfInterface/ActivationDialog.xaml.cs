@@ -157,7 +157,7 @@ namespace EinvoiceUI.WpfInterface {
 
       // Hiding the e-mail button switches allowContinue and okButton_Click to the e-mail path.
       emailActivationButton.Visibility =  Visibility.Collapsed;
-      emailResonse.Visibility = Visibility.Visible;
+      emailResponse.Visibility = Visibility.Visible;
 
       emailRegCode.Focus();
       allowContinue();
@@ -173,7 +173,7 @@ namespace EinvoiceUI.WpfInterface {
       UIUtil.DoEvents();
 
       // The visible reply-code panel decides which activation path runs.
-      if (emailResonse.Visibility == Visibility.Visible) {
+      if (emailResponse.Visibility == Visibility.Visible) {
         activateByEmail();
       } else {
         activateByWeb();

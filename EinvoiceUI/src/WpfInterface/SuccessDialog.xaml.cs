@@ -21,7 +21,7 @@ namespace EinvoiceUI.WpfInterface {
         private void openSignedPdfButton_Click( object sender, RoutedEventArgs e ) {
             try {
                 // Shows an error and stops if the signed file was removed after signing.
-                if ( !PdfFileExits() ) return;
+                if ( !PdfFileExists() ) return;
                 // The shell opens the file with the viewer registered for .pdf.
                 Process.Start( PdfFilePath ); //process automaticky vyberie podla pripony pdf#!
             } catch ( Exception ex ) {
@@ -30,12 +30,12 @@ namespace EinvoiceUI.WpfInterface {
         }
 
         private void openFolderButton_Click( object sender, RoutedEventArgs e ) {
-            if ( PdfFileExits() ) UIUtil.OpenAndSelectFileInExplorer( PdfFilePath );
+            if ( PdfFileExists() ) UIUtil.OpenAndSelectFileInExplorer( PdfFilePath );
         }
 
         private void sendEmailButton_Click( object sender, RoutedEventArgs e ) {
             try {
-                if ( !PdfFileExits() ) return;
+                if ( !PdfFileExists() ) return;
                 var mapi = new Mapi();
                 mapi.AddAttachment( PdfFilePath );
                 mapi.SendEmailPopup(
@@ -57,7 +57,7 @@ namespace EinvoiceUI.WpfInterface {
         }
 
 
-        private bool PdfFileExits() {
+        private bool PdfFileExists() {
             if ( !File.Exists( PdfFilePath ) ) {
                 UIUtil.ShowErrorMessage( Properties.Resources.PdfDeleted );
                 return false;

@@ -43,7 +43,7 @@ namespace EinvoiceUI.WpfInterface {
 
                 Properties.Resources.Culture = customCulture;
                 App.Settings.Signing.SignedFilePrefix = Properties.Resources.SignedFilePrefix;
-                App.Settings.Signing.SignedFileSuffix = Properties.Resources.SingedFileSuffix;
+                App.Settings.Signing.SignedFileSuffix = Properties.Resources.SignedFileSuffix;
                 addDefaultReasons();
             }
             return customCulture;

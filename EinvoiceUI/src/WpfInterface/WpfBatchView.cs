@@ -54,7 +54,7 @@ namespace EinvoiceUI.WpfInterface {
         }
 
 
-        private void addPasswordCancellLinkButton() {
+        private void addPasswordCancelledLinkButton() {
             var stackPanel = (StackPanel)treeViewItem.Header;
             // Same slot rule as for error buttons: index 3 holds the single status element.
             if ( stackPanel.Children.Count == 4 ) stackPanel.Children.RemoveAt( 3 );
@@ -91,7 +91,7 @@ namespace EinvoiceUI.WpfInterface {
                documentFilePath );
             // A null answer means the user cancelled; the item is marked cancelled and null is
             // passed back to the controller.
-            if ( input == null ) addPasswordCancellLinkButton();
+            if ( input == null ) addPasswordCancelledLinkButton();
             return input;
         }
 
@@ -145,7 +145,7 @@ namespace EinvoiceUI.WpfInterface {
                     string.Format( CultureInfo.CurrentUICulture, Resources.EnterPasswordToEditDifferent + "\n" + "{0}", documentFilename ),
                    documentFilePath );
             }
-            if ( input == null ) addPasswordCancellLinkButton();
+            if ( input == null ) addPasswordCancelledLinkButton();
             return input;
         }
 

@@ -79,7 +79,7 @@ namespace Einvoice.Tests.Program
                 var output = RunConsole("/Reason", "R", "/SignImage", TestPdf.CreateImage(folder.File("sign.png")), "/Sign", pdf);
 
                 Assert.Equal(AppResultCode.WrongPasswordForDocumentLoad, ConsoleAppController.ResultCode);
-                Assert.Contains(EinvoiceUI.Properties.Resources.ConsolePasswortToOpenNeeded, output);
+                Assert.Contains(EinvoiceUI.Properties.Resources.ConsolePasswordToOpenNeeded, output);
                 Assert.Equal(pdf, App.Settings.Signing.PdfFilePath);
                 Assert.False(File.Exists(folder.File("s_locked_signed.pdf")));
             }
