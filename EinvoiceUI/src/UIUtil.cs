@@ -205,8 +205,7 @@ namespace EinvoiceUI
     /// </summary>
     public static System.Windows.Forms.IWin32Window GetIWin32Window(this System.Windows.Media.Visual visual) {
       var source = PresentationSource.FromVisual(visual) as HwndSource;
-      System.Windows.Forms.IWin32Window window = new OldWindow(source.Handle);
-      return window;
+      return new OldWindow(source.Handle);
     }
 
     // Class needed for dialog positioning

@@ -35,8 +35,7 @@ namespace Einvoice.Pdf
 
             // In PDF user space the y axis grows upward, so Top is expected to be the larger y
             // value.
-            var rect = new Rectangle(left, bottom, right, top);
-            return rect;
+            return new Rectangle(left, bottom, right, top);
         }
     }
 }

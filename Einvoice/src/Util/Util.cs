@@ -99,8 +99,7 @@ namespace Einvoice.Util
             XmlSerializer serializer = new XmlSerializer(typeof(T));
             using (StringReader sr = new StringReader(objData))
             {
-                object deserialized = serializer.Deserialize(sr);
-                return (T)deserialized;
+                return (T)serializer.Deserialize(sr);
             }
         }
 

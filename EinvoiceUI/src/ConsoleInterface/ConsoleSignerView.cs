@@ -107,7 +107,7 @@ namespace EinvoiceUI.ConsoleInterface
         public bool ShowSignature {
             get {
                 // A visible signature is drawn only when a signature file path was passed.
-                return !( cmdParams.SignatureFilePath == null );
+                return cmdParams.SignatureFilePath != null;
             }
         }
 

@@ -38,8 +38,7 @@ namespace EinvoiceUI.Settings {
 
 
         internal static EinvoiceSettings Load( string filePath ) {
-            var einvoicesettings = Util.DeserializeFromXmlFile<EinvoiceSettings>( filePath );
-            return einvoicesettings;
+            return Util.DeserializeFromXmlFile<EinvoiceSettings>( filePath );
         }
 
 
@@ -47,7 +46,7 @@ namespace EinvoiceUI.Settings {
         /// Used when no settings file exists or it fails to load.
         /// </summary>
         internal static EinvoiceSettings CreateDefault() {
-            var einvoicesettings = new EinvoiceSettings {
+            return new EinvoiceSettings {
                 Signing = GetDefaultSigningSettings(),
                 Window = new WindowSettings { Location = new Rect<int>( 100, 50, 770, 715) },
                 SigningLocations = new List<string>(),
@@ -55,7 +54,6 @@ namespace EinvoiceUI.Settings {
                 RenderQuality = 4,
                 ActivationServerUrl = SelnoRia.Activation.Properties.Settings.Default.SelnoRia_Activation_WebActivation1_Activation
             };
-            return einvoicesettings;
         }
 
 

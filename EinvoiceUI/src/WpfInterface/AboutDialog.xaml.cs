@@ -40,8 +40,7 @@ namespace EinvoiceUI.WpfInterface {
 
 
         private void linkButton_Click( object sender, RoutedEventArgs e ) {
-            var sInfo = new ProcessStartInfo( "http://www.tellabex.com" ) { UseShellExecute = true };
-            Process.Start( sInfo );
+            Process.Start( new ProcessStartInfo( "http://www.tellabex.com" ) { UseShellExecute = true } );
         }
     }
 }

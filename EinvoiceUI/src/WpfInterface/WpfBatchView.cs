@@ -85,9 +85,8 @@ namespace EinvoiceUI.WpfInterface {
         #region IBatchSignerView Members
         public string DocumentPasswordToOpenNeeded() {
             var documentFilename = Path.GetFileName( documentFilePath );
-            var customFormatProvider = CultureInfo.CurrentUICulture;
             string input = window.AskForPassword(
-                string.Format( customFormatProvider, Resources.EnterPasswordToOpen + "\n" + "{0}", documentFilename ),
+                string.Format( CultureInfo.CurrentUICulture, Resources.EnterPasswordToOpen + "\n" + "{0}", documentFilename ),
                documentFilePath );
             // A null answer means the user cancelled; the item is marked cancelled and null is
             // passed back to the controller.
