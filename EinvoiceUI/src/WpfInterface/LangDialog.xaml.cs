@@ -41,7 +41,7 @@ namespace EinvoiceUI.WpfInterface {
       }
     }
 
-    void Button_Click(object sender, RoutedEventArgs e) {
+    void okButton_Click(object sender, RoutedEventArgs e) {
       // OK does nothing until a language is chosen. On success the dialog is hidden, not closed.
       if (langOptionEn.IsChecked == true || langOptionSk.IsChecked == true) {
         okButtonPressed = true;
